@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// At start, reads the saved "&lt;levelName&gt;stars" count and shows the matching 0 to 3 star
+/// sprite. Any other value leaves the image unchanged.
+/// </summary>
+public class StarNumberLevelSelection : MonoBehaviour
+{
+
+    public Image starNumber;
+    public string levelName;
+
+    public Sprite noStar;
+    public Sprite oneStar;
+    public Sprite twoStar;
+    public Sprite threeStar;
+
+    // Use this for initialization
+    void Start()
+    {
+        // This replaces any inspector value with the first Image found on this object or its
+        // parents.
+        starNumber = GetComponentInParent<Image>();
+
+        int a = PlayerPrefs.GetInt(levelName + "stars");
+        if (a == 0)
+        {
+            starNumber.sprite = noStar;
+        }
+
+        if (a == 1)
+        {
+            starNumber.sprite = oneStar;
+        }
+
+        if (a == 2)
+        {
+            starNumber.sprite = twoStar;
+        }
+
+        if(a == 3)
+        {
+            starNumber.sprite = threeStar;
+        }
+    }
+}

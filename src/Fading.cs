@@ -25,7 +25,7 @@ public class Fading : MonoBehaviour {
         fadeDir = direction;
     }
 
-    private void Enable()
+    private void OnEnable()
     {
         BeginFade(-1);
     }

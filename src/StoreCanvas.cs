@@ -13,7 +13,7 @@ public class StoreCanvas : MonoBehaviour
     public Fading fading;
     float timer;
 
-	void Stars () {
+	void Start () {
 
         fading = GetComponent<Fading>();
 

@@ -45,6 +45,7 @@ public class ThemeCanvas : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        CheckThemeUnlock();
         // A missing key returns 0, so the first theme is selected on a first run.
         number = PlayerPrefs.GetInt("ThemeSelectionNumber");
         totalStars.text = PlayerPrefs.GetInt("TotalStars").ToString();

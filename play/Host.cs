@@ -111,7 +111,7 @@ public static class Host
         var image = go.GetComponent<Image>();
         var sprite = image != null ? image.sprite : go.GetComponent<SpriteRenderer>()?.sprite;
         if (sprite != null) text.Append($" [{sprite.name}]");
-        if (image != null && image.fillAmount < 1) text.Append($" fill {image.fillAmount:0.00}");
+        if (image != null && image.fillAmount < 0.995f) text.Append($" fill {image.fillAmount:0.00}");
         var button = go.GetComponent<Button>();
         if (button != null) text.Append(button.interactable ? " (button)" : " (button, off)");
         var animator = go.GetComponent<Animator>();

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1;
         public RigidbodyConstraints2D constraints;
         Vector2 force;
 
@@ -27,7 +26,7 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            velocity += force * (dt / mass);
+            velocity += force * dt;
             force = Vector2.zero;
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0;

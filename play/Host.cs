@@ -114,6 +114,10 @@ public static class Host
         if (image != null && image.fillAmount < 0.995f) text.Append($" fill {image.fillAmount:0.00}");
         var button = go.GetComponent<Button>();
         if (button != null) text.Append(button.interactable ? " (button)" : " (button, off)");
+        var scroll = go.GetComponent<ScrollRect>();
+        if (scroll != null) text.Append($" scroll {scroll.verticalNormalizedPosition:0.00}");
+        var particles = go.GetComponent<ParticleSystem>();
+        if (particles != null) text.Append($" size {particles.main.startSize.constant:0.0}");
         var animator = go.GetComponent<Animator>();
         if (animator != null && animator.currentState != "") text.Append(" anim " + animator.currentState);
         if (go.transform.localPosition != Vector3.zero || go.GetComponent<Collider2D>() != null) text.Append(" at " + (Vector2)go.transform.position);

@@ -34,7 +34,7 @@ public static class Host
             case "key" when words.Length == 2 && Enum.TryParse<KeyCode>(words[1], out var key): Key(key); break;
             case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds): Wait(seconds); break;
             case "show": Console.Write(Show()); break;
-            case "prefs": Console.Write(File.Exists(PlayerPrefs.path ?? "") ? File.ReadAllText(PlayerPrefs.path) : "no saved prefs\n"); break;
+            case "prefs": Console.Write(File.Exists(PlayerPrefs.path) ? File.ReadAllText(PlayerPrefs.path) : "no saved prefs\n"); break;
             default: Console.WriteLine(Commands); break;
         }
     }

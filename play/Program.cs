@@ -9,7 +9,6 @@ static class Program
 {
     static void Main(string[] args)
     {
-        if (PlayerPrefs.path == null) PlayerPrefs.path = "PlayerPrefs.txt";
         var output = new FoldingWriter(Console.Out);
         Console.SetOut(output);
         Host.Start(args.Length > 0 ? args[0] : "MainMenu");

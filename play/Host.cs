@@ -1,4 +1,4 @@
-// The player's commands, one a line: click, swipe, key, wait, show and prefs. Tests drive the game
+// The player's commands, one a line: click, press, release, swipe, key, wait, show and prefs. Tests drive the game
 // through the same means.
 using System;
 using System.Globalization;
@@ -10,13 +10,15 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    public const string Commands = "commands: click NAME | swipe NAME DX DY | key KEY | wait SECONDS | show | prefs";
+    static GameObject pressed;
+    public const string Commands = "commands: click NAME | press NAME | release | swipe NAME DX DY | key KEY | wait SECONDS | show | prefs";
 
     /// <summary>Starts the player afresh at the scene and runs its first frame.</summary>
     public static void Start(string scene)
     {
         Scenes.Register();
         Engine.Reset();
+        pressed = null;
         SceneManager.LoadScene(scene);
         Engine.Frame();
         Engine.Frame();
@@ -29,6 +31,8 @@ public static class Host
         switch (words[0])
         {
             case "click" when words.Length == 2: Click(words[1]); break;
+            case "press" when words.Length == 2: Press(words[1]); break;
+            case "release" when words.Length == 1: Release(); break;
             case "swipe" when words.Length == 4 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var dx)
                 && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out var dy): Swipe(words[1], dx, dy); break;
             case "key" when words.Length == 2 && Enum.TryParse<KeyCode>(words[1], out var key): Key(key); break;
@@ -39,19 +43,36 @@ public static class Host
         }
     }
 
-    /// <summary>A Button clicks if it is interactable; any other object gets OnMouseDown, then OnMouseUp.</summary>
+    /// <summary>Press, then release.</summary>
     public static bool Click(string name)
+    {
+        if (!Press(name)) return false;
+        Release();
+        return true;
+    }
+
+    /// <summary>Holds the left mouse button down on the object: any object but a Button gets OnMouseDown.</summary>
+    public static bool Press(string name)
     {
         var target = Find(name);
         if (target == null) return false;
-        var button = target.GetComponent<Button>();
-        Mouse(true, () => { if (button == null) target.SendMessage("OnMouseDown"); });
+        pressed = target;
+        Mouse(true, () => { if (target.GetComponent<Button>() == null) target.SendMessage("OnMouseDown"); });
+        return true;
+    }
+
+    /// <summary>Lets go: the pressed object gets OnMouseUp, or, a Button, clicks if it is interactable and active.</summary>
+    public static void Release()
+    {
+        var target = pressed;
+        pressed = null;
         Mouse(false, () =>
         {
+            if (target == null) return;
+            var button = target.GetComponent<Button>();
             if (button == null) target.SendMessage("OnMouseUp");
             else if (button.interactable && target.activeInHierarchy) button.onClick.Invoke();
         });
-        return true;
     }
 
     /// <summary>Presses on the object, moves the mouse by dx, dy pixels and releases, a frame each.</summary>
@@ -95,7 +116,8 @@ public static class Host
     /// <summary>The active scene's name, then its active objects under their parents, with what a player sees on them.</summary>
     public static string Show()
     {
-        var text = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
+        var text = new StringBuilder("scene " + SceneManager.GetActiveScene().name);
+        text.Append(GUI.cover > 0.005f ? $" fade {GUI.cover:0.00}\n" : "\n");
         foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Describe(root, 1, text);
         return text.ToString();
     }
@@ -122,9 +144,12 @@ public static class Host
         if (animator != null && animator.currentState != "") text.Append(" anim " + animator.currentState);
         if (go.transform.localPosition != Vector3.zero || go.GetComponent<Collider2D>() != null) text.Append(" at " + (Vector2)go.transform.position);
         if (go.transform.localScale.x != 1) text.Append($" scale {go.transform.localScale.x:0.00}");
-        float angle = go.transform.localEulerAngles.z;
-        if (Math.Abs(angle) > 0.5f && Math.Abs(angle - 360) > 0.5f) text.Append($" angle {angle:0}");
+        var angles = go.transform.localEulerAngles;
+        if (Turned(angles.z)) text.Append($" angle {angles.z:0}");
+        if (Turned(angles.x) || Turned(angles.y)) text.Append($" tilt {angles.x:0},{angles.y:0}");
         text.Append('\n');
         for (int i = 0; i < go.transform.childCount; i++) Describe(go.transform.GetChild(i).gameObject, depth + 1, text);
     }
+
+    static bool Turned(float angle) => Math.Abs(angle) > 0.5f && Math.Abs(angle - 360) > 0.5f;
 }

@@ -78,7 +78,7 @@ public static partial class Scenes
             ("OutsideTop", midX, height + 1f, width + 4f, 1f), ("OutsideBottom", midX, -2f, width + 4f, 1f) })
         {
             var frame = Box(name, x, y, w, h, "Outside", IgnoreRaycast, true);
-            Add<AudioSource>(frame);
+            Add<AudioSource>(frame).clip = Sound("Whoosh");
             Add<OutsideSound>(frame);
         }
 
@@ -134,7 +134,7 @@ public static partial class Scenes
             pair.Value.teleportTarget = teleports[(char)((pair.Key - '1' ^ 1) + '1')].transform;
 
         var plane = Obj("Plane", x: width / 2, y: height + 0.5f, active: false);
-        Add<AudioSource>(plane);
+        Add<AudioSource>(plane).clip = Sound("Plane");
         var bomber = Add<LevelClearPowerUp>(plane);
         bomber.spawnPoint = Obj("SpawnPoint", plane).transform;
         var bomb = Box("Bomb", 0, 0, 0.3f, 0.3f, "Fire", IgnoreRaycast, true);
@@ -183,6 +183,7 @@ public static partial class Scenes
         Btn("Resume", buttons.pausePanel, buttons.Resume);
         buttons.restartButton = Btn("Restart", buttons.pausePanel, buttons.Restart).gameObject;
         Btn("LevelSelection", buttons.pausePanel, buttons.LevelSelection);
+        PanelBoy(buttons.pausePanel).pause = true;
 
         var win = buttons.winPanel = Obj("WinPanel", canvas);
         stars.winaS = Add<AudioSource>(win);
@@ -193,6 +194,7 @@ public static partial class Scenes
         Btn("MainMenu", win, buttons.GameOverMainMenu);
         buttons.storeButton = Btn("StoreScene", win, buttons.Store);
         Add<Animator>(buttons.storeButton.gameObject);
+        PanelBoy(win).win = true;
 
         GameObject Help(string name)
         {

@@ -1,6 +1,7 @@
 // The scenes of the game, built in code as a scene's inspector would wire them: only the objects,
-// components and field values that the scripts look up or read. Art and sounds are blank
-// placeholders with names; prefabs are objects kept outside the scene.
+// components and field values that the scripts look up or read, with the clip of each AudioSource
+// that a script plays without setting one. Art and sounds are blank placeholders with names;
+// prefabs are objects kept outside the scene.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -61,7 +62,7 @@ public static partial class Scenes
         var go = Obj(name, tag: tag);
         Add<Canvas>(go);
         Add<Fading>(go).fadeOutTexture = new Texture2D { name = "Black" };
-        Add<AudioSource>(go);
+        Add<AudioSource>(go).clip = Sound("Click");
         return Add<T>(go);
     }
 
@@ -82,11 +83,19 @@ public static partial class Scenes
         return boy;
     }
 
+    /// <summary>A panel's own boy, untagged, so that the level's boy is the one tagged "Boy".</summary>
+    static BoyAnimation PanelBoy(GameObject panel)
+    {
+        var boy = Obj("Boy", panel, -3);
+        Add<Animator>(boy);
+        return Add<BoyAnimation>(boy);
+    }
+
     /// <summary>The star packs under a Purchaser; a SettingsClose on the panel closes it with its block.</summary>
     static GameObject StorePanel(GameObject parent, GameObject block)
     {
         var panel = Obj("StorePanel", parent, active: block == null);
-        Add<AudioSource>(panel);
+        Add<AudioSource>(panel).clip = Sound("Click");
         Add<Purchaser>(panel);
         if (block != null) Add<SettingsClose>(panel).block = block;
         var stars = Add<TextMesh>(Obj("StoreStars", panel));
@@ -123,7 +132,7 @@ public static partial class Scenes
         Btn("SpinStore", canvas, menu.SpinStore);
         menu.block = Block(canvas);
         menu.settings = Obj("SettingsPanel", canvas, active: false);
-        Add<AudioSource>(menu.settings);
+        Add<AudioSource>(menu.settings).clip = Sound("Click");
         Add<SettingsClose>(menu.settings).block = menu.block;
         var mute = Obj("MuteButton2", menu.settings);
         Add<SpriteRenderer>(mute);
@@ -132,7 +141,8 @@ public static partial class Scenes
         muteButton.unMuted = Art("Unmuted");
         menu.store = StorePanel(canvas, menu.block);
         menu.quitPanel = Obj("QuitPanel", canvas, active: false);
-        Add<AudioSource>(menu.quitPanel);
+        Add<AudioSource>(menu.quitPanel).clip = Sound("Click");
+        PanelBoy(menu.quitPanel).quit = true;
         foreach (var answer in new[] { "Yes", "No" })
         {
             var quit = Add<QuitPanel>(Obj(answer, menu.quitPanel));

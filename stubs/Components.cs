@@ -2,9 +2,12 @@
  * Stand-in for the Unity engine's built-in components and assets: Animator, Animation,
  * AudioSource, AudioClip, AudioListener, Camera, Canvas, Sprite, SpriteRenderer, TextMesh,
  * Texture2D, ParticleSystem, GUI and Screen. Nothing is drawn or heard: each keeps the state that
- * the scripts set and read. There are no animation assets, so an Animator's current state is the
- * last one played or triggered.
+ * the scripts set and read. An AudioSource prints the clip it starts, unless the game has muted
+ * it (AudioListener.volume 0, or the main camera's AudioListener disabled); GUI keeps the opacity
+ * of the textures drawn in the last OnGUI. There are no animation assets, so an Animator's current
+ * state is the last one played or triggered.
  */
+using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -36,7 +39,15 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+
+        public void Play()
+        {
+            isPlaying = true;
+            var camera = Camera.main;
+            if (AudioListener.volume > 0 && (camera is null || camera.GetComponent<AudioListener>()?.enabled != false))
+                Console.WriteLine($"Sound stand-in: '{clip?.name}' from {gameObject.name}");
+        }
+
         public void Stop() => isPlaying = false;
     }
 
@@ -96,7 +107,11 @@ namespace UnityEngine
     {
         public static Color color = Color.white;
         public static int depth;
-        public static void DrawTexture(Rect position, Texture2D image) { }
+
+        /// <summary>The opacity of the textures drawn in the last OnGUI; 0 when none was drawn.</summary>
+        public static float cover { get; internal set; }
+
+        public static void DrawTexture(Rect position, Texture2D image) => cover = Math.Max(cover, color.a);
     }
 
     public static class Screen

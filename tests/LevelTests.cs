@@ -92,7 +92,7 @@ public class LevelTests : GameTest
         Assert.Equal(3, Pref("TotalStars"));
         Wait(1.5f);
         Assert.NotNull(Find("WinPanel"));
-        Assert.Null(Find("Boy"));
+        Assert.Null(GameObject.FindGameObjectWithTag("Boy"));
         Assert.Equal("StarWin", Anim("WinStar3"));
         Assert.Equal("ThreeStars", Get<AudioSource>("ButtonCanvas").clip.name);
         Assert.Equal("Firework", Get<AudioSource>("GameManager").clip.name);

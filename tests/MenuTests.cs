@@ -38,7 +38,7 @@ public class MenuTests : GameTest
     {
         Start("MainMenu");
         Key(KeyCode.Escape);
-        Assert.NotNull(Find("QuitPanel"));
+        Assert.Equal("Quit", Anim("QuitPanel"));
         Click("No");
         Assert.Null(Find("QuitPanel"));
         Assert.Null(Find("BlockingLayer"));
@@ -62,6 +62,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, Pref("Volume"));
         Assert.Equal("Muted", Get<SpriteRenderer>("MuteButton2").sprite.name);
         Assert.Equal(0, AudioListener.volume);
+        int heard = Log.Length;
         foreach (var scene in new[] { "LevelSelection", "ThemeSelection", "SpinWheel" })
         {
             Start(scene);
@@ -69,6 +70,8 @@ public class MenuTests : GameTest
         }
         Start("2");
         Assert.Equal(0, AudioListener.volume);
+        Click("Pause");
+        Assert.DoesNotContain("Sound stand-in", Log.Substring(heard));
         Start("MainMenu");
         Click("Settings");
         Assert.Equal("Muted", Get<SpriteRenderer>("MuteButton2").sprite.name);

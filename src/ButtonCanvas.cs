@@ -138,7 +138,7 @@ public class ButtonCanvas : MonoBehaviour {
             }
         }
 
-        if(TimerForStars)
+        if(TimerForStars && !win)
         {
             timeCounterForStars += Time.deltaTime;
             timerBar.fillAmount -= Time.deltaTime / 60;

@@ -41,8 +41,8 @@ public class Result : MonoBehaviour
     Animator boyAnim;
     /// <summary>
     /// Set by the payout and read twice: at 0.9 seconds to choose the sound and at 5.5 seconds to
-    /// choose the animation. Only the second read clears the flag, so the order of those timers
-    /// matters.
+    /// choose the animation. Only the second read (or the next spin) clears the flag, so the order
+    /// of those timers matters.
     /// </summary>
     bool good;
     bool veryGood;
@@ -175,6 +175,7 @@ public class Result : MonoBehaviour
             timer = 0;
             timer2 = 0;
             timer3 = 0;
+            good = veryGood = bad = false;
         }
     }
 

@@ -21,6 +21,17 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void AWinJustBeforeTwentySecondsLightsTheStarsItSaves()
+    {
+        Start("2");
+        Object.FindObjectOfType<ButtonCanvas>().timeCounterForStars = 19.5f;
+        Object.Destroy(Find("A"));
+        Wait(2);
+        Assert.Equal(3, Pref("2stars"));
+        Assert.Equal(3, System.Array.FindAll(new[] { "WinStar1", "WinStar2", "WinStar3" }, s => Anim(s) == "StarWin").Length);
+    }
+
+    [Fact]
     public void TheWheelPaysBySegmentAndNeverLeavesStarsBelowZero()
     {
         PlayerPrefs.SetInt("SpinWheelHelp", 1);
@@ -38,6 +49,24 @@ public class RuleTests : GameTest
             Assert.Equal(tickets, Pref("Tickets"));
             Assert.NotNull(Find(label));
         }
+    }
+
+    [Fact]
+    public void ASpinSoonAfterTheLastStopGetsTheBoysReactionToItsOwnResult()
+    {
+        PlayerPrefs.SetInt("Tickets", 1);
+        PlayerPrefs.SetInt("SpinWheelHelp", 1);
+        Start("SpinWheel");
+        var wheel = Get<SpinWheel>("Wheel");
+        Get<Result>("Pointer").canShowResult = true;
+        Wait(0.1f);
+        Assert.NotNull(Find("OneStar"));
+        Click("Spin");
+        for (int i = 0; i < 300 && !wheel.stop; i++) Wait(0.1f);
+        Wait(0.2f);
+        Assert.NotNull(Find("EightStars"));
+        Wait(5.5f);
+        Assert.Equal("DoubleThumbsUp", Anim("Boy"));
     }
 
     [Fact]

@@ -78,12 +78,10 @@ public static class Host
     /// <summary>Presses on the object, moves the mouse by dx, dy pixels and releases, a frame each.</summary>
     public static bool Swipe(string name, float dx, float dy)
     {
-        var target = Find(name);
-        if (target == null) return false;
-        Mouse(true, () => target.SendMessage("OnMouseDown"));
+        if (!Press(name)) return false;
         Input.mousePosition += new Vector3(dx, dy, 0);
         Engine.Frame();
-        Mouse(false, () => target.SendMessage("OnMouseUp"));
+        Release();
         return true;
     }
 

@@ -1,7 +1,9 @@
-// dotnet run --project play [-- SCENE]: starts at MainMenu, or at SCENE, then reads commands from
-// standard input, one a line, and ends at the end of input or at Application.Quit.
+// dotnet run --project play [-- [--development] SCENE]: starts at MainMenu, or at SCENE, as a
+// player's build, or with --development as a development build (Debug.isDebugBuild), then reads
+// commands from standard input, one a line, and ends at the end of input or at Application.Quit.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -11,7 +13,8 @@ static class Program
     {
         var output = new FoldingWriter(Console.Out);
         Console.SetOut(output);
-        Host.Start(args.Length > 0 ? args[0] : "MainMenu");
+        Debug.isDebugBuild = args.Contains("--development");
+        Host.Start(args.FirstOrDefault(arg => arg != "--development") ?? "MainMenu");
         Console.WriteLine(Host.Commands);
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)

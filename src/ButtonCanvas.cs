@@ -162,12 +162,12 @@ public class ButtonCanvas : MonoBehaviour {
 
         planePowerUpButton.GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("PlanePowerUp").ToString();
 
-        if(Input.GetKey(KeyCode.Z))
+        if(Debug.isDebugBuild && Input.GetKey(KeyCode.Z))
         {
             PlayerPrefs.SetInt("PlanePowerUp", PlayerPrefs.GetInt("PlanePowerUp") + 1);
         }
 
-        if(Input.GetKey(KeyCode.A))
+        if(Debug.isDebugBuild && Input.GetKey(KeyCode.A))
         {
             PlayerPrefs.DeleteAll();
         }

@@ -33,11 +33,11 @@ public class BuyScript : MonoBehaviour {
     }
     private void Update()
     {
-        if (Input.GetKey(KeyCode.A))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.A))
         {
             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + 1);
         }
-        if (Input.GetKey(KeyCode.D))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.D))
         {
             PlayerPrefs.SetInt("TotalStars", 0);
         }

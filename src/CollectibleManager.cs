@@ -28,7 +28,7 @@ public class CollectibleManager : MonoBehaviour {
 	void Update () {
         StarsGained();
         TextUpdate();
-        if (Input.GetKey(KeyCode.D))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.D))
         {
             PlayerPrefs.DeleteAll();
         }

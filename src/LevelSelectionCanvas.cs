@@ -60,15 +60,15 @@ public class LevelSelectionCanvas : MonoBehaviour
         totalStars.text = PlayerPrefs.GetInt("TotalStars").ToString();
 
         //For testing purpose only
-        if (Input.GetKey(KeyCode.A))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.A))
         {
             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + 1);
         }
-        if (Input.GetKey(KeyCode.D))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.D))
         {
             PlayerPrefs.SetInt("TotalStars", 0);
         }
-        if (Input.GetKey(KeyCode.S))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.S))
         {
             PlayerPrefs.DeleteAll();
         }

@@ -89,7 +89,7 @@ public class Result : MonoBehaviour
         // Pins this object to its start position every frame, so only the wheel moves under it.
         transform.position = startPos;
 
-        if (Input.GetKey(KeyCode.D))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.D))
         {
             PlayerPrefs.SetInt("Tickets", PlayerPrefs.GetInt("Tickets") + 1);
         }

@@ -108,7 +108,7 @@ public class SpinWheelCanvas : MonoBehaviour
             buyTicketButton.interactable = false;
         }
 
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.A))
         {
             PlayerPrefs.DeleteAll();
         }

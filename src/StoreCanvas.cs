@@ -43,7 +43,7 @@ public class StoreCanvas : MonoBehaviour
         numberOfStars.text = PlayerPrefs.GetInt("TotalStars").ToString();
 
 
-        if (Input.GetMouseButtonDown(1))
+        if (Debug.isDebugBuild && Input.GetMouseButtonDown(1))
         {
             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + 1);
         }

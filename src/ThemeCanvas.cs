@@ -82,8 +82,9 @@ public class ThemeCanvas : MonoBehaviour
             }
          }
 
-        // Holding A deletes every saved pref, including the star total and the selected theme.
-        if (Input.GetKey(KeyCode.A))
+        // In a development build, holding A deletes every saved pref, including the star total and
+        // the selected theme.
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.A))
         {
             PlayerPrefs.DeleteAll();
         }
@@ -117,9 +118,9 @@ public class ThemeCanvas : MonoBehaviour
             }
         }
 
-        // The right mouse button adds 10 to the saved star total; the text on screen was set in
-        // Start and is not refreshed here.
-        if(Input.GetMouseButtonDown(1))
+        // In a development build, the right mouse button adds 10 to the saved star total; the text
+        // on screen was set in Start and is not refreshed here.
+        if(Debug.isDebugBuild && Input.GetMouseButtonDown(1))
         {
             PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + 10);
         }

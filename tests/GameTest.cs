@@ -7,7 +7,7 @@ using Xunit;
 [CollectionDefinition("engine", DisableParallelization = true)]
 public class EngineCollection { }
 
-/// <summary>Each test starts from cleared PlayerPrefs in a file of its own and reads what the game prints.</summary>
+/// <summary>Each test starts as a player's build from cleared PlayerPrefs in a file of its own and reads what the game prints.</summary>
 [Collection("engine")]
 public abstract class GameTest
 {
@@ -17,6 +17,7 @@ public abstract class GameTest
     {
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-PlayerPrefs.txt");
         PlayerPrefs.DeleteAll();
+        Debug.isDebugBuild = false;
         Console.SetOut(output);
     }
 

@@ -293,8 +293,18 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void TestKeysDoWhatTheirScriptsSay()
+    public void TestKeysWorkOnlyInADevelopmentBuild()
     {
+        foreach (var scene in new[] { "2", "LevelSelection", "SpinWheel", "Store", "ThemeSelection" })
+        {
+            Start(scene);
+            PlayerPrefs.SetInt("TotalStars", 5);
+            PlayerPrefs.SetInt("Tickets", 1);
+            foreach (var key in new[] { KeyCode.Z, KeyCode.A, KeyCode.D, KeyCode.S, KeyCode.Mouse1 }) Key(key);
+            Assert.Equal((5, 1, 0), (Pref("TotalStars"), Pref("Tickets"), Pref("PlanePowerUp")));
+        }
+        Debug.isDebugBuild = true;
+        PlayerPrefs.DeleteAll();
         Start("2");
         Key(KeyCode.Z);
         Assert.Equal(1, Pref("PlanePowerUp"));

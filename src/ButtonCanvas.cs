@@ -365,16 +365,14 @@ public class ButtonCanvas : MonoBehaviour {
             + PlayerPrefs.GetInt("TotalStarsTheme7") + PlayerPrefs.GetInt("TotalStarsTheme8") + PlayerPrefs.GetInt("TotalStarsTheme9");
         if (totalStarsForExtras >= starsForTicket + PlayerPrefs.GetInt("StarsForTicket"))
         {
-            starsForTicket += PlayerPrefs.GetInt("StarsForTicket");
-            PlayerPrefs.SetInt("StarsForTicket", starsForTicket);
+            PlayerPrefs.SetInt("StarsForTicket", PlayerPrefs.GetInt("StarsForTicket") + starsForTicket);
             AddTickets(1);
         }
 
         if (totalStarsForExtras >= starsForLoot + PlayerPrefs.GetInt("StarsForLoot"))
         {
             lootBoxPanel.SetActive(true);
-            starsForLoot += PlayerPrefs.GetInt("StarsForLoot");
-            PlayerPrefs.SetInt("StarsForLoot", starsForLoot);
+            PlayerPrefs.SetInt("StarsForLoot", PlayerPrefs.GetInt("StarsForLoot") + starsForLoot);
         }
     }
 

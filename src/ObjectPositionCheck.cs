@@ -5,7 +5,7 @@ public class ObjectPositionCheck : MonoBehaviour
     PlayerController playerController;
     public LayerMask playerLayerMask;
     bool nothingIsMoving, moving;
-    float timer, timer2;
+    float timer, timer2, timer3, timer4;
 
     // Start is called before the first frame update
     void Start()
@@ -63,11 +63,11 @@ public class ObjectPositionCheck : MonoBehaviour
         {        
             if ((leftHit.distance < 0.7f) && nothingIsMoving)
             {
-                timer += Time.deltaTime;
-                if (timer >= 0.8f)
+                timer2 += Time.deltaTime;
+                if (timer2 >= 0.8f)
                 {
                     playerController.freeLeft = false;
-                    timer = 0;
+                    timer2 = 0;
                 }
             }         
             else if (leftHit.collider.CompareTag("Bounce") || leftHit.collider.CompareTag("Teleport") || leftHit.collider.CompareTag("Magnet"))
@@ -95,11 +95,11 @@ public class ObjectPositionCheck : MonoBehaviour
         {
             if ((upHit.distance < 0.7f) && nothingIsMoving)
             {
-                timer += Time.deltaTime;
-                if (timer >= 0.8f)
+                timer3 += Time.deltaTime;
+                if (timer3 >= 0.8f)
                 {
                     playerController.freeUp = false;
-                    timer = 0;
+                    timer3 = 0;
                 }
             }          
             else if (upHit.collider.CompareTag("Bounce") || upHit.collider.CompareTag("Teleport") || upHit.collider.CompareTag("Magnet"))
@@ -126,11 +126,11 @@ public class ObjectPositionCheck : MonoBehaviour
         {          
             if ((downHit.distance < 0.7f) && nothingIsMoving)
             {
-                timer += Time.deltaTime;
-                if (timer >= 0.8f)
+                timer4 += Time.deltaTime;
+                if (timer4 >= 0.8f)
                 {
                     playerController.freeDown = false;
-                    timer = 0;
+                    timer4 = 0;
                 }
             }           
             else if (downHit.collider.CompareTag("Bounce") || downHit.collider.CompareTag("Teleport") || downHit.collider.CompareTag("Magnet"))

@@ -107,7 +107,7 @@ public class ThemeCanvas : MonoBehaviour
                 if (store == true)
                 {
                     SceneManager.LoadScene("Store");
-                    spinStore = false;
+                    store = false;
                 }
                 if (back == true)
                 {

@@ -12,7 +12,7 @@ public class CameraShake : MonoBehaviour {
     {
         if (camTransform == null)
         {
-            camTransform = Camera.main.GetComponent(typeof(Transform)) as Transform;
+            camTransform = Camera.main.transform;
         }
     }
 

@@ -21,7 +21,6 @@ public class CollectibleManager : MonoBehaviour {
 	void Start () {
         buttonCanvas = GetComponent<ButtonCanvas>();
         aS = GetComponent<AudioSource>();
-        int check = PlayerPrefs.GetInt(SceneManager.GetActiveScene().name + "stars");
     }
 	
 	// Update is called once per frame

@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour {
             if (numberOfPlayer.Length <= 1)
             {
                 buttonCanvas.win = true;
-                GameObject ff = Instantiate(fireworks);
+                Instantiate(fireworks);
                 fireSound = true;
                 checkOnce = true;
             }

@@ -78,7 +78,7 @@ public class ThemeCanvas : MonoBehaviour
              }
              else if (i == number)
              {
-                 themes[i].localScale = Vector3.Lerp(themes[i].localScale, new Vector3(1f, 1f, 1f), 0.2f);
+                 themes[i].localScale = Vector3.Lerp(themes[i].localScale, Vector3.one, 0.2f);
             }
          }
 

@@ -23,23 +23,23 @@ public class StarNumberLevelSelection : MonoBehaviour
         // parents.
         starNumber = GetComponentInParent<Image>();
 
-        int a = PlayerPrefs.GetInt(levelName + "stars");
-        if (a == 0)
+        int stars = PlayerPrefs.GetInt(levelName + "stars");
+        if (stars == 0)
         {
             starNumber.sprite = noStar;
         }
 
-        if (a == 1)
+        if (stars == 1)
         {
             starNumber.sprite = oneStar;
         }
 
-        if (a == 2)
+        if (stars == 2)
         {
             starNumber.sprite = twoStar;
         }
 
-        if(a == 3)
+        if(stars == 3)
         {
             starNumber.sprite = threeStar;
         }

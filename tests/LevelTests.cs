@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10 to 20 and 28: a level.</summary>
+/// <summary>A level.</summary>
 public class LevelTests : GameTest
 {
     /// <summary>Wins the level by leaving one block: the win panel shows 1.5 s later.</summary>

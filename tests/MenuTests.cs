@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 6 and 27: the main menu.</summary>
+/// <summary>The main menu.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7 to 9: theme and level selection.</summary>
+/// <summary>Theme and level selection.</summary>
 public class SelectionTests : GameTest
 {
     [Fact]

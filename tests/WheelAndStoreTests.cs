@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 21 to 26: the spin wheel, the store and the settings.</summary>
+/// <summary>The spin wheel, the store and the settings.</summary>
 public class WheelAndStoreTests : GameTest
 {
     [Fact]
